@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class ExitCtrl : MonoBehaviour {
+    public GameObject tipboard;
+    void OnEnable()
+    {
+        iTween.ScaleTo(tipboard, iTween.Hash("scale", Vector3.one, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
+    }
+
+
+    void BtnDown()
+    {
+        MusicCtrl.Instance.Play(9, false);
+    }
+
+    /// <summary>
+    /// Buttons do nothing while the board is still tweening, so a tap cannot act mid-animation.
+    /// </summary>
+    void Exit()
+    {
+        if (iTween.Count(tipboard) == 0)
+            Application.Quit();
+    }
+
+    void Cancel()
+    {
+        if (iTween.Count(tipboard) == 0)
+            StartCoroutine(Close());
+    }
+    IEnumerator Close()
+    {
+        iTween.ScaleTo(tipboard, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack));
+        // The wait is a little longer than the 0.5 s shrink, so the scene closes only after the
+        // board is gone.
+        yield return new WaitForSeconds(0.6f);
+        GameManager.Instance.CloseScene(GameManager.SceneName.Exit);
+    }
+}
