@@ -74,7 +74,7 @@ public class ClassicCtrl : MonoBehaviour
 
             p.cbi.Add(TJ.DevKit.EventType.曝光, () =>
             {
-                TJGA.Event("ad_Banner");
+                TJGsa.Event("ad_Banner");
             });
 
             p.place = TJAds.Place.游戏界面;
@@ -89,7 +89,7 @@ public class ClassicCtrl : MonoBehaviour
 
             p.cbi.Add(TJ.DevKit.EventType.曝光, () =>
             {
-                TJGA.Event("ad_Banner");
+                TJGsa.Event("ad_Banner");
             });
 
             p.place = TJAds.Place.游戏界面;
@@ -205,7 +205,7 @@ public class ClassicCtrl : MonoBehaviour
             GameManager.Instance.OpenScene(GameManager.SceneName.Finish);
         }
 
-        TJGA.AnalyzeEventEnd("normal_mode");
+        TJGsa.EventEnd(new TJGsa.Param { id = "normal_mode" });
 
 
     }
@@ -334,10 +334,10 @@ public class ClassicCtrl : MonoBehaviour
     /// </summary>
     void Btn_Resurrection()
     {
-        TJGA.Event("Again");
+        TJGsa.Event("Again");
 
-        TJGA.Event("ad_Resurrection");
-        TJGA.Event("ad_open_show");
+        TJGsa.Event("ad_Resurrection");
+        TJGsa.Event("ad_open_show");
         TJAds.Param p = new TJAds.Param();
 
         p.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
@@ -387,7 +387,7 @@ public class ClassicCtrl : MonoBehaviour
     /// </summary>
     void Btn_Rubbish()
     {
-        TJGA.Event("Next");
+        TJGsa.Event("Next");
 
         // Ignored while a piece is being moved.
         if (UIEvents.bo_move)
@@ -416,7 +416,7 @@ public class ClassicCtrl : MonoBehaviour
             }
             else if (GameManager.BuyRubbishNum == 0)
             {
-                TJGA.Event("ad_open_show");
+                TJGsa.Event("ad_open_show");
 
                 if (TJApp.channel == "huawei")
                 {
@@ -426,7 +426,7 @@ public class ClassicCtrl : MonoBehaviour
 
                         p.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
                         {
-                            TJGA.Event("ad_open_click");
+                            TJGsa.Event("ad_open_click");
                             GameManager.BuyRubbishNum++;
                             GameManager.RubbishNum = 5;
                             CheckRBicon();
@@ -462,7 +462,7 @@ public class ClassicCtrl : MonoBehaviour
 
                     p.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
                     {
-                        TJGA.Event("ad_open_click");
+                        TJGsa.Event("ad_open_click");
                         GameManager.BuyRubbishNum++;
                         GameManager.RubbishNum = 5;
                         CheckRBicon();

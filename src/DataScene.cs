@@ -75,13 +75,13 @@ public class DataScene : MonoBehaviour
 
     void EditorClick()
     {
-        TJGA.Event("Edit");
+        TJGsa.Event("Edit");
 
         EnterEditor();
     }
     void CheckClick()
     {
-        TJGA.Event("Finish");
+        TJGsa.Event("Finish");
 
         GameManager.MyName = LsName;
         GameManager.MyGender = LsGender;
@@ -143,7 +143,7 @@ public class DataScene : MonoBehaviour
     /// </summary>
     public void yhxy()
     {
-        TJ.APP.Api.UserAgreement();
+        TJApp.UserAgreement();
     }
 
     /// <summary>
@@ -151,6 +151,6 @@ public class DataScene : MonoBehaviour
     /// </summary>
     public void yszc()
     {
-        TJ.APP.Api.PrivacyPolicy();
+        TJApp.PrivacyPolicy();
     }
 }

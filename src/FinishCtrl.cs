@@ -22,7 +22,7 @@ public class FinishCtrl : MonoBehaviour
 
         p.cbi.Add(TJ.DevKit.EventType.曝光, () =>
         {
-            TJGA.Event("ad_Game_over");
+            TJGsa.Event("ad_Game_over");
         });
         // The interstitial shows only when one is loaded and the player has not paid to remove
         // ads.
@@ -101,21 +101,21 @@ public class FinishCtrl : MonoBehaviour
 
     void ReStart()
     {
-        TJGA.Event("restart");
+        TJGsa.Event("restart");
         GameManager.Instance.CloseScene(GameManager.SceneName.Finish);
         GameEventManager.TriggerGameRestart();
     }
 
     void Btn_Again()
     {
-        TJGA.Event("restart");
+        TJGsa.Event("restart");
 
         TitleCtrl.bo_Matching = true;
         GameManager.Instance.ChangeTo(GameManager.SceneName.Title);
     }
     void Btn_Back()
     {
-        TJGA.Event("Restart");
+        TJGsa.Event("Restart");
 
         GameManager.Instance.ChangeTo(GameManager.SceneName.Title);
     }

@@ -183,31 +183,31 @@ public class GameManager : MonoBehaviour {
                 {
                     if (value >= 500 && currentscore < 500)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 1000 && currentscore < 1000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 2000 && currentscore < 2000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 4000 && currentscore < 4000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 8000 && currentscore < 8000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 16000 && currentscore < 16000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                     else if (value >= 32000 && currentscore < 32000)
                     {
-                        TJSDKOLD.PlayInterstitial(false);
+                        TJAds.ShowNormal();
                     }
                 }
                 

@@ -25,6 +25,22 @@ public static class TJApp
     }
 
     /// <summary>
+    /// 用户协议
+    /// </summary>
+    public static void UserAgreement()
+    {
+        VELMENEX.APP.Api.UserAgreement();
+    }
+
+    /// <summary>
+    /// 隐私政策
+    /// </summary>
+    public static void PrivacyPolicy()
+    {
+        VELMENEX.APP.Api.PrivacyPolicy();
+    }
+
+    /// <summary>
     /// 显示提示
     /// </summary>
     public static void ShowToast(string msg)
