@@ -72,7 +72,7 @@ public class Host
     }
 
     /// <summary>
-    /// The open screens, back to front, then every visible text with its path.
+    /// The open screens, back to front, then every visible text and sprite with its path.
     /// </summary>
     public string Screen()
     {
@@ -91,7 +91,9 @@ public class Host
         TextMesh mesh = t.GetComponent<TextMesh>();
         UnityEngine.UI.InputField field = t.GetComponent<UnityEngine.UI.InputField>();
         if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add("  " + path + ": " + mesh.text);
+        tk2dSprite sprite = t.GetComponent<tk2dSprite>();
         if (field != null) lines.Add("  " + path + ": [" + field.text + "]");
+        if (sprite != null) lines.Add("  " + path + ": sprite " + sprite.spriteId);
         for (int i = 0; i < t.childCount; i++) Texts(t.GetChild(i), path + "/" + t.GetChild(i).name, lines);
     }
 }
