@@ -90,7 +90,7 @@ public class Host
         if (!t.gameObject.activeSelf) return;
         TextMesh mesh = t.GetComponent<TextMesh>();
         UnityEngine.UI.InputField field = t.GetComponent<UnityEngine.UI.InputField>();
-        if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add("  " + path + ": " + mesh.text);
+        if (mesh != null && mesh.color.a > 0 && !string.IsNullOrEmpty(mesh.text)) lines.Add("  " + path + ": " + mesh.text);
         tk2dSprite sprite = t.GetComponent<tk2dSprite>();
         if (field != null) lines.Add("  " + path + ": [" + field.text + "]");
         if (sprite != null) lines.Add("  " + path + ": sprite " + sprite.spriteId);
