@@ -50,6 +50,7 @@ public class DataScene : MonoBehaviour
         LsAge = GameManager.MyAge;
         EditorName.text = LsName;
         EditorAge.text = LsAge.ToString();
+        Btn_Gender.spriteId = LsGender + 6;
         Board2.SetActive(true);
         iTween.ScaleTo(Board2, iTween.Hash("scale", Vector3.one, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
     }

@@ -64,6 +64,7 @@ public class ScreenTests : GameTest
         string screen = Do("tap UICamera/Title Btn_Data");
         Assert.Contains("Name: [小王]", screen);
         Assert.Contains("Age: [18]", screen);
+        Assert.Contains("Gender: sprite 8", screen);
     }
 
     [Fact]
