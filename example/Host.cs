@@ -80,7 +80,7 @@ public class Host
         List<Transform> shown = Game.Scenes.Where(s => s.activeSelf).Select(s => s.transform).OrderByDescending(s => s.position.z).ToList();
         List<string> lines = new List<string> { "[" + string.Join(" > ", shown.Select(s => s.name)) + "]" };
         for (int i = 0; i < camera.childCount; i++)
-            if (!shown.Contains(camera.GetChild(i)) && !Game.Scenes.Contains(camera.GetChild(i).gameObject)) shown.Add(camera.GetChild(i));
+            if (!Game.Scenes.Contains(camera.GetChild(i).gameObject)) shown.Add(camera.GetChild(i));
         foreach (Transform t in shown) Texts(t, t.name, lines);
         return string.Join("\n", lines);
     }
