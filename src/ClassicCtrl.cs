@@ -101,8 +101,8 @@ public class ClassicCtrl : MonoBehaviour
         GameEventManager.GameRestart += GameRestart;
         GameEventManager.Resurrection += Resurrection;
 
-        // The inner else is never reached because the outer test is the same. The values set here
-        // are also overwritten by Initial below, except where PlayerPrefs is empty.
+        // The inner else is never reached because the outer test is the same. The setters store
+        // the values set here while Classic is open, so Initial below reads them back.
         if (GameManager.isNew)
         {
             if (GameManager.isNew)
@@ -365,11 +365,12 @@ public class ClassicCtrl : MonoBehaviour
             GameEventManager.TriggerResurrection();
         });
         p.cbi.Add(TJ.DevKit.EventType.关闭, () => { });
-        // If no ad is available the countdown starts again from 5, so the board never stays open
-        // with no timer running.
+        // If no ad is available the running countdown is stopped and starts again from 5, so the
+        // board never stays open with no timer running, nor with two.
         p.cbi.Add(TJ.DevKit.EventType.没有广告, () =>
         {
             GameManager.Instance.Tips.SetText(3);
+            StopCoroutine("ResurrectionReadTime");
             StartCoroutine("ResurrectionReadTime");
         });
         TJAds.ShowReward(p);
