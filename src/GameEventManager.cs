@@ -16,9 +16,9 @@ public static class GameEventManager
     /// </summary>
     public static event Action<GameManager.DataID> CheckData;
 
-    public static void TriggerCheckData(int id)
+    public static void TriggerCheckData(GameManager.DataID id)
     {
-        if (CheckData != null) CheckData((GameManager.DataID)id);
+        if (CheckData != null) CheckData(id);
     }
 
     public static void TriggerNewPlayer()

@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour {
         {
             currentstarnum = value;
             PlayerPrefs.SetInt("CurrentStarNum", value);
-            GameEventManager.TriggerCheckData(5);
+            GameEventManager.TriggerCheckData(DataID.CurrentStarNum);
         }
     }
 	
@@ -216,12 +216,12 @@ public class GameManager : MonoBehaviour {
             {
                 BattleCtrl.Instance.P2Hp -= value - currentscore;
             }
-            // TriggerCheckData(0) fires only on a real change, but the save and the P2Hp deduction
+            // TriggerCheckData fires only on a real change, but the save and the P2Hp deduction
             // above run even when the value is unchanged.
             if (currentscore != value)
             {
                 currentscore = value;
-                GameEventManager.TriggerCheckData(0);
+                GameEventManager.TriggerCheckData(DataID.CurrentScore);
             }		
 		}
 	}
@@ -235,7 +235,7 @@ public class GameManager : MonoBehaviour {
             // so the difference must be taken against the old value.
             BattleCtrl.Instance.P1Hp -= value - opponentscore;
             opponentscore = value;
-            GameEventManager.TriggerCheckData(3);
+            GameEventManager.TriggerCheckData(DataID.OpponentScore);
         }
     }
 	
@@ -267,7 +267,7 @@ public class GameManager : MonoBehaviour {
             {
                 PlayerPrefs.SetInt("ClassicRubbishNum", value);
             }
-            GameEventManager.TriggerCheckData(1);
+            GameEventManager.TriggerCheckData(DataID.RubbishNum);
 		}
 	}
 
@@ -278,7 +278,7 @@ public class GameManager : MonoBehaviour {
         {
             PlayerPrefs.SetInt("ClassicRecord", value);
 			CheckCRank (value);
-            GameEventManager.TriggerCheckData(2);
+            GameEventManager.TriggerCheckData(DataID.ClassicRecord);
         }
     }
 
@@ -304,7 +304,7 @@ public class GameManager : MonoBehaviour {
 		set 
 		{
 			PlayerPrefs.SetInt("ClassisStarNum", value);
-			GameEventManager.TriggerCheckData(4);
+			GameEventManager.TriggerCheckData(DataID.ClassisStarNum);
 		}
 	}
 
@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour {
 		set 
 		{
 			PlayerPrefs.SetInt("RemoteClassicRecord", value);
-			GameEventManager.TriggerCheckData(2);
+			GameEventManager.TriggerCheckData(DataID.ClassicRecord);
 		}
 	}
 	public static int RemoteStarNum
@@ -323,7 +323,7 @@ public class GameManager : MonoBehaviour {
 		set 
 		{
 			PlayerPrefs.SetInt("RemoteStarNum", value);
-			GameEventManager.TriggerCheckData(4);
+			GameEventManager.TriggerCheckData(DataID.ClassisStarNum);
 		}
 	}
 	
@@ -333,7 +333,7 @@ public class GameManager : MonoBehaviour {
 		set
 		{
 			PlayerPrefs.SetInt("ClassicRank", value);
-			GameEventManager.TriggerCheckData(13);
+			GameEventManager.TriggerCheckData(DataID.ClassicRank);
 		}
 	}
 
@@ -343,7 +343,7 @@ public class GameManager : MonoBehaviour {
         set 
         {
             PlayerPrefs.SetInt("BattleRecord", value);
-            GameEventManager.TriggerCheckData(9);
+            GameEventManager.TriggerCheckData(DataID.BattleRecord);
         }
     }
 
@@ -353,7 +353,7 @@ public class GameManager : MonoBehaviour {
         set 
         {
             PlayerPrefs.SetInt("BattleWin", value);
-            GameEventManager.TriggerCheckData(10);
+            GameEventManager.TriggerCheckData(DataID.BattleWin);
         }
     }
 
@@ -362,7 +362,7 @@ public class GameManager : MonoBehaviour {
 		get{return PlayerPrefs.GetInt("BattleRank", 0);}
 		set{
 			PlayerPrefs.SetInt ("BattleRank", value);
-			GameEventManager.TriggerCheckData(14);
+			GameEventManager.TriggerCheckData(DataID.BattleRank);
 		}
 	}
 
@@ -374,7 +374,7 @@ public class GameManager : MonoBehaviour {
 			// PK score is clamped at 0 both when stored and when ranked.
 			PlayerPrefs.SetInt ("PKScore", Mathf.Max(0, value));
 			CheckPKRank (Mathf.Max(0, value));
-			GameEventManager.TriggerCheckData (15);
+			GameEventManager.TriggerCheckData (DataID.PKScore);
 		}
 	}
 
@@ -399,7 +399,7 @@ public class GameManager : MonoBehaviour {
 		set
 		{
 			PlayerPrefs.SetInt ("PKWinCount", value);
-			GameEventManager.TriggerCheckData (16);
+			GameEventManager.TriggerCheckData (DataID.PKWinCount);
 		}
 	}
 
@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour {
 		set
 		{
 			PlayerPrefs.SetInt ("PKRank", value);
-			GameEventManager.TriggerCheckData (17);
+			GameEventManager.TriggerCheckData (DataID.PKRank);
 		}
 	}
 	
@@ -419,7 +419,7 @@ public class GameManager : MonoBehaviour {
 		set
 		{
 			PlayerPrefs.SetInt ("CoinNum", value);
-			GameEventManager.TriggerCheckData(7);
+			GameEventManager.TriggerCheckData(DataID.CoinNum);
 		}
 	}
 	
@@ -463,7 +463,7 @@ public class GameManager : MonoBehaviour {
 			}
 			else
 				PlayerPrefs.SetString("MyName", value);
-			GameEventManager.TriggerCheckData(8);
+			GameEventManager.TriggerCheckData(DataID.MyName);
 		}
 	}
 	
@@ -479,7 +479,7 @@ public class GameManager : MonoBehaviour {
 		set
 		{
 			PlayerPrefs.SetInt ("MyGender", value);
-			GameEventManager.TriggerCheckData(12);
+			GameEventManager.TriggerCheckData(DataID.MyGender);
 		}
 	}
 
@@ -535,7 +535,7 @@ public class GameManager : MonoBehaviour {
     public static Sprite HeadImage
     {
         get { return hi; }
-        set { hi = value; GameEventManager.TriggerCheckData(6);}
+        set { hi = value; GameEventManager.TriggerCheckData(DataID.HeadImage);}
     }
 
 	void Awake()
@@ -1020,7 +1020,7 @@ public class GameManager : MonoBehaviour {
     public static float ScreenFit = Mathf.Max((float)Screen.width / (float)Screen.height / 0.63380283f, 1);
 
 	/// <summary>
-	/// The order must match the ids passed to TriggerCheckData, e.g. CoinNum is 7 and PKRank is 17.
+	/// The stored value that changed, as TriggerCheckData reports it.
 	/// </summary>
 	public enum DataID
 	{
