@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour {
     public Map MapPrefab;
 	public static int SkinID;
 	public tk2dSpriteCollection[] Skin;
-    public static Sprite hi;
+    public static Sprite headimage;
  
 	Vector3 target;
 	Vector3 target2;
@@ -455,9 +455,9 @@ public class GameManager : MonoBehaviour {
 			if(value!=null && value.Length>0)
 			{
 				string tempstr = null;
-				foreach(char var in value)
+				foreach(char character in value)
 				{
-					tempstr = tempstr + (int)var + " ";
+					tempstr = tempstr + (int)character + " ";
 				}
 				PlayerPrefs.SetString ("MyName", tempstr.Trim());
 			}
@@ -534,8 +534,8 @@ public class GameManager : MonoBehaviour {
 
     public static Sprite HeadImage
     {
-        get { return hi; }
-        set { hi = value; GameEventManager.TriggerCheckData(DataID.HeadImage);}
+        get { return headimage; }
+        set { headimage = value; GameEventManager.TriggerCheckData(DataID.HeadImage);}
     }
 
 	void Awake()
@@ -812,9 +812,9 @@ public class GameManager : MonoBehaviour {
 	{
 		UICamera.GetComponent<Animation>().Play("ChangeScene");
 		yield return new WaitForSeconds(0.5f);
-		// The local PauseTime shadows the static field. The transition animation is frozen
-		// mid-play while scenes swap, then resumed from the same point.
-		float PauseTime = UICamera.GetComponent<Animation>()["ChangeScene"].time;
+		// The transition animation is frozen mid-play while scenes swap, then resumed from the same
+		// point.
+		float changeSceneTime = UICamera.GetComponent<Animation>()["ChangeScene"].time;
 		UICamera.GetComponent<Animation>().Stop("ChangeScene");
 		// Listeners are cleared before scenes close, so closing screens do not receive stale data
 		// events.
@@ -822,7 +822,7 @@ public class GameManager : MonoBehaviour {
 		CloseAll();
 		OpenScene(NextScene);
 		yield return new WaitForSeconds(0.25f);
-		UICamera.GetComponent<Animation>()["ChangeScene"].time = PauseTime;
+		UICamera.GetComponent<Animation>()["ChangeScene"].time = changeSceneTime;
 		UICamera.GetComponent<Animation>().Play("ChangeScene");
 	}
 	
