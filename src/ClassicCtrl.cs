@@ -291,7 +291,7 @@ public class ClassicCtrl : MonoBehaviour
         GameManager.RubbishNum = 3;
         CheckRBicon();
 
-        StartCoroutine((MyFunction.DelayDo(() => { rh.CheckStyle(false); }, 0.1f)));
+        StartCoroutine(MyFunction.DelayDo(() => { rh.CheckStyle(false); }, 0.1f));
     }
 
     void Update()
@@ -323,7 +323,7 @@ public class ClassicCtrl : MonoBehaviour
         PlayerPrefs.SetInt("ClassicScore", GameManager.CurrentScore);
         PlayerPrefs.SetInt("ClassicRubbishNum", GameManager.RubbishNum);
 
-        StartCoroutine((MyFunction.DelayDo(() => { rh.CheckStyle(false); }, 0.2f)));
+        StartCoroutine(MyFunction.DelayDo(() => { rh.CheckStyle(false); }, 0.2f));
     }
 
     #region 按钮回调

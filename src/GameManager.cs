@@ -517,7 +517,7 @@ public class GameManager : MonoBehaviour {
 			// The stored value is a one-bit flag: log2 gives its index, e.g. 8 gives SkinID 3.
 			// Indices 5 and up fall back to skin 0. A value that is not a power of two is
 			// truncated down to the lower bit.
-			SkinID = (int)Mathf.Log((float)value, 2f);
+			SkinID = (int)Mathf.Log(value, 2f);
 			if(SkinID >= 5)
 			{
 				SkinID = 0;
@@ -642,7 +642,7 @@ public class GameManager : MonoBehaviour {
 
 		MyName = da.dataPlayer.nickname;
 		MyCity = da.dataPlayer.city;
-		MyGender = (int)da.dataPlayer.gender;
+		MyGender = da.dataPlayer.gender;
 		MySkinList = da.dataPlayer.skinlist;
 		MySelectSkin = da.dataPlayer.selectskin;
 		MyAge = da.dataPlayer.age;
@@ -1017,7 +1017,7 @@ public class GameManager : MonoBehaviour {
     /// Widens the fit factor when the screen aspect is wider than 0.6338. Narrower screens stay at
     /// 1. The factor is computed once, when the class is first used.
     /// </summary>
-    public static float ScreenFit = Mathf.Max((float)Screen.width / (float)Screen.height / 0.63380283f, 1);
+    public static float ScreenFit = Mathf.Max((float)Screen.width / Screen.height / 0.63380283f, 1);
 
 	/// <summary>
 	/// The stored value that changed, as TriggerCheckData reports it.

@@ -60,7 +60,7 @@ public class GiftDetailCtrl : MonoBehaviour
 
         if (tips_t)
         {
-            if (GameManager.DailyGiftNum >= 8 && tips_t)
+            if (GameManager.DailyGiftNum >= 8)
             {
                 tips_t.text = "明天继续送金币!不见不散哦!";
                 return;
