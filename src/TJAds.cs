@@ -39,7 +39,7 @@ public static class TJAds
     /// </summary>
     public static void ShowBanner()
     {
-        // 81 is BOTTOM (80) combined with LEFT? No: 80 | 1; it is cast straight through, so the
+        // 81 is BOTTOM (80) | 1, which has no name in Place; it is cast straight through, so the
         // native side receives 81.
         ShowBanner(new Param { place = (Place)81 });
     }
